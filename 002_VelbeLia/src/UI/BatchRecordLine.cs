@@ -1,0 +1,11 @@
+using System;
+using System.Windows.Forms;
+using VelbeLia.Contracts;
+using VelbeLia.UI.Localization;
+
+namespace VelbeLia.UI;
+
+/// <summary>
+/// One bulk-import row; Mx stays null when no priority is given.
+/// </summary>
+public sealed record BatchRecordLine(string SubDomain, string Type, string Line, string Value, long Ttl, long? Mx);
