@@ -72,7 +72,7 @@ partial class ToolboxForm
 
         this._txtSearch.Location = new System.Drawing.Point(56, 44);
         this._txtSearch.Name = "_txtSearch";
-        this._txtSearch.PlaceholderText = "按名称、说明、分类、Id 过滤…";
+        this._toolTip.SetToolTip(this._txtSearch, "按名称、说明、分类、Id 过滤…");
         this._txtSearch.Size = new System.Drawing.Size(255, 23);
         this._txtSearch.TabIndex = 0;
 

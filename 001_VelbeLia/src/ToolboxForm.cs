@@ -42,6 +42,14 @@ public partial class ToolboxForm : Form
             UpdateToolPanelWidth();
             _txtSearch.Focus();
         };
+
+        FormClosing += (_, _) =>
+        {
+            var slow = CloseRunningPlugins();
+            if (slow.Count > 0)
+                MessageBox.Show(this, $"以下工具仍在运行：{string.Join("、", slow)}", "运维工具箱",
+                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        };
     }
 
     private async void BtnCheckUpdate_Click(object? sender, EventArgs e)
