@@ -137,7 +137,7 @@ namespace AlibabaCloud.SDK.Alidns20150109
                     StoreError.UnknownDomain => "InvalidDomainName.NoExist",
                     _ => "DomainRecordNotBelongToUser",
                 };
-                throw new TeaException(code, $"code: 400, {ex.Message}");
+                throw new TeaException(code, ex.Message);
             }
         }
     }

@@ -23,7 +23,8 @@ public class ToolboxTests : IDisposable
     {
         var dir = Path.Combine(PluginLoader.PluginsDirectory, "hosts");
         Directory.CreateDirectory(dir);
-        foreach (var file in new[] { "plugin.json", "VelbeLia.Plugin.Hosts.exe", "VelbeLia.Contracts.dll" })
+        File.Copy(Path.Combine(TestBin, "hosts", "plugin.json"), Path.Combine(dir, "plugin.json"));
+        foreach (var file in new[] { "VelbeLia.Plugin.Hosts.exe", "VelbeLia.Contracts.dll" })
             File.Copy(Path.Combine(TestBin, file), Path.Combine(dir, file));
     }
 
@@ -102,13 +103,21 @@ public class ToolboxTests : IDisposable
 
         button.PerformClick();
         var proc = running["hosts"];
-        Assert.False(proc.WaitForExit(2000));
+        try
+        {
+            Assert.False(proc.WaitForExit(2000));
 
-        var refused = TestSupport.CloseDialogsDuring(form, button.PerformClick);
-        Assert.Equal(["运维工具箱"], refused);
-        Assert.Same(proc, running["hosts"]);
+            var refused = TestSupport.CloseDialogsDuring(form, button.PerformClick);
+            Assert.Equal(["运维工具箱"], refused);
+            Assert.Same(proc, running["hosts"]);
 
-        form.Close();
-        Assert.True(proc.HasExited);
+            Assert.Empty(TestSupport.CloseDialogsDuring(form, form.Close));
+            Assert.True(proc.HasExited);
+        }
+        finally
+        {
+            if (!proc.HasExited)
+                proc.Kill();
+        }
     }
 }

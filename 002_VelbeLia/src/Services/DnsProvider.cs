@@ -2,6 +2,12 @@ using System;
 
 namespace VelbeLia.Services
 {
+    public enum DnsProvider
+    {
+        Tencent,
+        Aliyun,
+    }
+
     public static class DnsProviderExtensions
     {
         /// <summary>

@@ -64,11 +64,11 @@ namespace VelbeLia.UI
             while ((inputLine = reader.ReadLine()) != null)
             {
                 var line = inputLine.Trim();
-                if (line.Length == 0 || line.StartsWith('#')) continue;
+                if (line.Length == 0 || line[0] == '#') continue;
 
                 string[] cols = line.Contains('\t')
-                    ? line.Split('\t', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
-                    : line.Split(',', StringSplitOptions.TrimEntries);
+                    ? line.Split('\t').Select(c => c.Trim()).Where(c => c.Length > 0).ToArray()
+                    : line.Split(',').Select(c => c.Trim()).ToArray();
 
                 if (cols.Length < 5)
                     throw new FormatException($"行格式不正确（至少需要 5 列）：{line}");

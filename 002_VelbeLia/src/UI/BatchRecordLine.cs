@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using VelbeLia.Contracts;
-using VelbeLia.UI.Localization;
 
 namespace VelbeLia.UI;
 

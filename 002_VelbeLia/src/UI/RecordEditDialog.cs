@@ -13,7 +13,7 @@ namespace VelbeLia.UI
     public class RecordEditDialog : Form
     {
         private readonly IReadOnlyList<DnsLineOption> _lines;
-        private readonly TextBox _txtSub = new() { PlaceholderText = "如 www 或 @", Anchor = AnchorStyles.Left | AnchorStyles.Right };
+        private readonly TextBox _txtSub = new() { Anchor = AnchorStyles.Left | AnchorStyles.Right };
         private readonly ComboBox _cmbType = new() { DropDownStyle = ComboBoxStyle.DropDownList, Anchor = AnchorStyles.Left };
         private readonly ComboBox _cmbLine = new() { DropDownStyle = ComboBoxStyle.DropDownList, Anchor = AnchorStyles.Left, Width = 200 };
         private readonly TextBox _txtValue = new() { Anchor = AnchorStyles.Left | AnchorStyles.Right };
@@ -69,10 +69,10 @@ namespace VelbeLia.UI
                 // Out-of-range TTL or MX values are clamped, because setting NumericUpDown.Value
                 // outside Minimum..Maximum throws.
                 if (existing.Ttl is > 0)
-                    _numTtl.Value = Math.Clamp((decimal)existing.Ttl.Value, _numTtl.Minimum, _numTtl.Maximum);
+                    _numTtl.Value = Math.Min(Math.Max((decimal)existing.Ttl.Value, _numTtl.Minimum), _numTtl.Maximum);
                 if (existing.Mx is > 0)
                 {
-                    _numMx.Value = Math.Clamp((decimal)existing.Mx.Value, _numMx.Minimum, _numMx.Maximum);
+                    _numMx.Value = Math.Min(Math.Max((decimal)existing.Mx.Value, _numMx.Minimum), _numMx.Maximum);
                     // MX is enabled only when the record has a positive priority and is of type
                     // MX; an MX record with no priority keeps the field disabled.
                     _numMx.Enabled = string.Equals(existing.Type, "MX", StringComparison.OrdinalIgnoreCase);
@@ -109,6 +109,7 @@ namespace VelbeLia.UI
             AddRow(3, "记录值", _txtValue);
             AddRow(4, "TTL", _numTtl);
             AddRow(5, "MX", _numMx);
+            new ToolTip().SetToolTip(_txtSub, "如 www 或 @");
 
             var buttons = new FlowLayoutPanel
             {
