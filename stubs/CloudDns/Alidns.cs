@@ -40,18 +40,15 @@ namespace AlibabaCloud.SDK.Alidns20150109
             {
                 Body = new DescribeDomainsResponseBody
                 {
-                    TotalCount = all.Count,
-                    PageNumber = pageNumber,
-                    PageSize = pageSize,
                     Domains = new DescribeDomainsResponseBody.DescribeDomainsResponseBodyDomains
                     {
                         Domain = page.Select(d => new DescribeDomainsResponseBodyDomainsDomain
                         {
                             DomainId = d.Id,
                             DomainName = d.Name,
-                            AliDomain = true,
+                            AliDomain = d.AliDomain,
                             RecordCount = d.Records.Count,
-                            VersionName = "免费版",
+                            VersionName = d.VersionName,
                         }).ToList(),
                     },
                 },
@@ -67,9 +64,6 @@ namespace AlibabaCloud.SDK.Alidns20150109
             {
                 Body = new DescribeDomainRecordsResponseBody
                 {
-                    TotalCount = all.Count,
-                    PageNumber = pageNumber,
-                    PageSize = pageSize,
                     DomainRecords = new DescribeDomainRecordsResponseBody.DescribeDomainRecordsResponseBodyDomainRecords
                     {
                         Record = page.Select(r => new DescribeDomainRecordsResponseBodyDomainRecordsRecord
@@ -159,9 +153,6 @@ namespace AlibabaCloud.SDK.Alidns20150109.Models
 
     public class DescribeDomainsResponseBody
     {
-        public long? TotalCount { get; set; }
-        public long? PageNumber { get; set; }
-        public long? PageSize { get; set; }
         public DescribeDomainsResponseBodyDomains? Domains { get; set; }
 
         public class DescribeDomainsResponseBodyDomains
@@ -194,9 +185,6 @@ namespace AlibabaCloud.SDK.Alidns20150109.Models
 
     public class DescribeDomainRecordsResponseBody
     {
-        public long? TotalCount { get; set; }
-        public long? PageNumber { get; set; }
-        public long? PageSize { get; set; }
         public DescribeDomainRecordsResponseBodyDomainRecords? DomainRecords { get; set; }
 
         public class DescribeDomainRecordsResponseBodyDomainRecords

@@ -11,9 +11,8 @@ namespace TencentCloud.Common
         public string? SecretKey { get; set; }
     }
 
-    public class TencentCloudSDKException(string message, string requestId, string errorCode) : Exception(message)
+    public class TencentCloudSDKException(string message, string errorCode) : Exception(message)
     {
-        public string RequestId { get; } = requestId;
         public string ErrorCode { get; } = errorCode;
     }
 }
@@ -31,13 +30,12 @@ namespace TencentCloud.Dnspod.V20210323
             var all = store.Domains(req.Keyword);
             return new DescribeDomainListResponse
             {
-                DomainCountInfo = new DomainCountInfo { DomainTotal = (ulong)all.Count },
                 DomainList = AccountStore.Page(all, req.Offset ?? 0, req.Limit ?? 3000).Select(d => new DomainListItem
                 {
                     DomainId = ulong.TryParse(d.Id, out var id) ? id : null,
                     Name = d.Name,
-                    Status = "ENABLE",
-                    TTL = 600,
+                    Status = d.Status,
+                    TTL = (ulong?)d.Ttl,
                     RecordCount = (ulong)d.Records.Count,
                 }).ToArray(),
             };
@@ -49,10 +47,9 @@ namespace TencentCloud.Dnspod.V20210323
             var all = store.Records(req.Domain, req.Keyword);
             var page = AccountStore.Page(all, (long)(req.Offset ?? 0), (long)(req.Limit ?? 100));
             if (page.Count == 0)
-                throw new TencentCloudSDKException("记录列表为空。", Guid.NewGuid().ToString(), "ResourceNotFound.NoDataOfRecord");
+                throw new TencentCloudSDKException("记录列表为空。", "ResourceNotFound.NoDataOfRecord");
             return new DescribeRecordListResponse
             {
-                RecordCountInfo = new RecordCountInfo { TotalCount = (ulong)all.Count, ListCount = (ulong)page.Count },
                 RecordList = page.Select(r => new RecordListItem
                 {
                     RecordId = ulong.Parse(r.Id),
@@ -113,7 +110,7 @@ namespace TencentCloud.Dnspod.V20210323
                     StoreError.UnknownDomain => "InvalidParameterValue.DomainNotExists",
                     _ => "InvalidParameter.RecordIdInvalid",
                 };
-                throw new TencentCloudSDKException(ex.Message, Guid.NewGuid().ToString(), code);
+                throw new TencentCloudSDKException(ex.Message, code);
             }
         });
     }
@@ -130,13 +127,7 @@ namespace TencentCloud.Dnspod.V20210323.Models
 
     public class DescribeDomainListResponse
     {
-        public DomainCountInfo? DomainCountInfo { get; set; }
         public DomainListItem[]? DomainList { get; set; }
-    }
-
-    public class DomainCountInfo
-    {
-        public ulong? DomainTotal { get; set; }
     }
 
     public class DomainListItem
@@ -159,14 +150,7 @@ namespace TencentCloud.Dnspod.V20210323.Models
 
     public class DescribeRecordListResponse
     {
-        public RecordCountInfo? RecordCountInfo { get; set; }
         public RecordListItem[]? RecordList { get; set; }
-    }
-
-    public class RecordCountInfo
-    {
-        public ulong? TotalCount { get; set; }
-        public ulong? ListCount { get; set; }
     }
 
     public class RecordListItem
