@@ -94,23 +94,18 @@ public class DnsTests : IDisposable
     [Theory]
     [InlineData(DnsProvider.Tencent)]
     [InlineData(DnsProvider.Aliyun)]
-    public void Records_are_added_edited_deleted_and_batch_deleted_in_the_account_file(DnsProvider provider)
+    public void Records_are_added_edited_and_deleted(DnsProvider provider)
     {
         var gateway = Gateway(provider);
         var line = gateway.GetSupportedLines()[1].Code;
 
         var id = gateway.CreateRecord("example.com", "api", "A", line, "192.0.2.1", 300, null);
-        Assert.Contains("\"value\": \"192.0.2.1\"", File.ReadAllText(AccountPath(provider)));
-
         gateway.ModifyRecord("example.com", id, "api", "A", line, "192.0.2.2", 120, null);
         var edited = Assert.Single(gateway.ListRecords("example.com", "api"));
         Assert.Equal(("192.0.2.2", 120L, line), (edited.Value, edited.Ttl!.Value, edited.Line));
 
         gateway.DeleteRecord("example.com", id);
-        foreach (var recordId in new[] { "11", "12" })
-            gateway.DeleteRecord("example.com", recordId);
-        Assert.Empty(gateway.ListRecords("example.com", null));
-        Assert.DoesNotContain("203.0.113.10", File.ReadAllText(AccountPath(provider)));
+        Assert.Equal(["www", "@"], gateway.ListRecords("example.com", null).Select(r => r.Host));
 
         Assert.NotNull(Record.Exception(() => gateway.DeleteRecord("example.com", id)));
     }
@@ -118,20 +113,54 @@ public class DnsTests : IDisposable
     [Theory]
     [InlineData(DnsProvider.Tencent)]
     [InlineData(DnsProvider.Aliyun)]
-    public void Batch_import_adds_every_parsed_line_with_the_mx_priority(DnsProvider provider)
+    public void The_tool_batch_imports_into_the_picked_domain_and_batch_deletes_the_selected_rows(DnsProvider provider)
     {
-        var gateway = Gateway(provider);
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        using var form = new Form();
+        form.Controls.Add(new DnsToolControl { Dock = DockStyle.Fill });
+        form.Show();
+        TestSupport.Find<ComboBox>(form, "_comboProvider").SelectedIndex = provider == DnsProvider.Aliyun ? 1 : 0;
+        TestSupport.Find<TextBox>(form, "_txtSecretId").Text = KeyId(provider);
+        TestSupport.Find<TextBox>(form, "_txtSecretKey").Text = Secret;
+        TestSupport.Find<TabControl>(form, "_tabs").SelectedIndex = 1;
+        var records = TestSupport.Find<DataGridView>(form, "_gridRecords");
         var line = DefaultLine(provider);
-        var rows = BatchImportDialog.ParseLines($"imp,A,{line},192.0.2.7,600\n@\tMX\t{line}\tmx2.example.com\t600\t10");
 
-        // As BatchImportAsync creates them.
-        foreach (var row in rows)
-            gateway.CreateRecord("example.org", row.SubDomain, row.Type, row.Line, row.Value, row.Ttl,
-                row.Type.Equals("MX", StringComparison.OrdinalIgnoreCase) ? row.Mx ?? 5 : null);
+        // Loading the domains picks the first, example.com, and lists its two records.
+        TestSupport.Find<Button>(form, "_btnRefreshDomains").PerformClick();
+        TestSupport.WaitFor(() => records.Rows.Count == 2);
 
-        var records = gateway.ListRecords("example.org", null);
-        Assert.Equal(["imp", "@"], records.Select(r => r.Host));
-        Assert.Equal([null, 10L], records.Select(r => r.Mx));
+        var answered = false;
+        TestSupport.CloseDialogsDuring(form, () =>
+        {
+            TestSupport.Find<Button>(form, "_btnBatchImport").PerformClick();
+            TestSupport.WaitFor(() => answered);
+        }, dialog =>
+        {
+            if (dialog is BatchImportDialog)
+            {
+                dialog.Controls.OfType<TextBox>().Single().Text = $"imp,A,{line},192.0.2.7,600\nmx\tMX\t{line}\tmx2.example.com\t600";
+                dialog.DialogResult = DialogResult.OK;
+                return;
+            }
+
+            answered = true;
+            dialog.DialogResult = DialogResult.Yes;
+        });
+        var gateway = Gateway(provider);
+        Assert.Equal([("www", null), ("@", 5L), ("imp", null), ("mx", 5L)],
+            gateway.ListRecords("example.com", null).Select(r => (r.Host, r.Mx)));
+
+        TestSupport.WaitFor(() => records.Rows.Count == 4);
+        records.ClearSelection();
+        records.Rows[0].Selected = true;
+        records.Rows[2].Selected = true;
+        TestSupport.CloseDialogsDuring(form, () =>
+        {
+            TestSupport.Find<Button>(form, "_btnBatchDelete").PerformClick();
+            TestSupport.WaitFor(() => records.Rows.Count == 2);
+        }, dialog => dialog.DialogResult = DialogResult.Yes);
+        Assert.Equal(["@", "mx"], gateway.ListRecords("example.com", null).Select(r => r.Host));
     }
 
     [Fact]

@@ -76,6 +76,7 @@ public class HostsTests : IDisposable
             Assert.False(first.WaitForExit(3000));
             using var second = Process.Start("mono", $"\"{exe}\"")!;
             Assert.True(second.WaitForExit(15000));
+            Assert.Equal(0, second.ExitCode);
             Assert.False(first.HasExited);
         }
         finally

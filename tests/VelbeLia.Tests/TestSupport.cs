@@ -18,10 +18,10 @@ internal static class TestSupport
     }
 
     /// <summary>
-    /// Runs the action (which opens a modal message box) while a timer closes every other open form;
-    /// returns the captions of the forms it closed.
+    /// Runs the action (which opens a modal message box) while a timer closes every other open form,
+    /// or hands it to answer, which closes it; returns the captions of the forms it met.
     /// </summary>
-    public static List<string> CloseDialogsDuring(Form owner, Action action)
+    public static List<string> CloseDialogsDuring(Form owner, Action action, Action<Form>? answer = null)
     {
         var captions = new List<string>();
         using var timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -30,12 +30,22 @@ internal static class TestSupport
             foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != owner).ToList())
             {
                 captions.Add(form.Text);
-                form.Close();
+                (answer ?? (f => f.Close()))(form);
             }
         };
         timer.Start();
         action();
         timer.Stop();
         return captions;
+    }
+
+    /// <summary>Pumps the message loop until the condition holds or ten seconds have passed.</summary>
+    public static void WaitFor(Func<bool> condition)
+    {
+        for (var i = 0; i < 500 && !condition(); i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
     }
 }
