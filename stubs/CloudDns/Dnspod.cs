@@ -36,6 +36,7 @@ namespace TencentCloud.Dnspod.V20210323
                     Name = d.Name,
                     Status = d.Status,
                     TTL = (ulong?)d.Ttl,
+                    Remark = d.Remark,
                     RecordCount = (ulong)d.Records.Count,
                 }).ToArray(),
             };
