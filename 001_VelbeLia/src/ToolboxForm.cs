@@ -222,10 +222,16 @@ public partial class ToolboxForm : Form
             }
 
             _running[plugin.Id] = proc;
-            // Exited is only raised when this is set; the handler then drops the entry so the tool
-            // can be launched again.
+            // Exited is only raised when this is set, on the UI thread; the handler then drops the
+            // entry, unless a newer launch has replaced it, so the tool can be launched again.
+            proc.SynchronizingObject = this;
             proc.EnableRaisingEvents = true;
-            proc.Exited += (_, _) => _running.Remove(plugin.Id);
+            proc.Exited += (_, _) =>
+            {
+                if (_running.TryGetValue(plugin.Id, out var current) && current == proc)
+                    _running.Remove(plugin.Id);
+                proc.Dispose();
+            };
         }
         catch (Exception ex)
         {

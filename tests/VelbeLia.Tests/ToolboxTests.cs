@@ -103,21 +103,23 @@ public class ToolboxTests : IDisposable
 
         button.PerformClick();
         var proc = running["hosts"];
+        // The toolbox disposes its own handle once the tool has exited, so the test watches another.
+        using var tool = Process.GetProcessById(proc.Id);
         try
         {
-            Assert.False(proc.WaitForExit(2000));
+            Assert.False(tool.WaitForExit(2000));
 
             var refused = TestSupport.CloseDialogsDuring(form, button.PerformClick);
             Assert.Equal(["运维工具箱"], refused);
             Assert.Same(proc, running["hosts"]);
 
             Assert.Empty(TestSupport.CloseDialogsDuring(form, form.Close));
-            Assert.True(proc.HasExited);
+            Assert.True(tool.HasExited);
         }
         finally
         {
-            if (!proc.HasExited)
-                proc.Kill();
+            if (!tool.HasExited)
+                tool.Kill();
         }
     }
 }
