@@ -164,6 +164,40 @@ public class DnsTests : IDisposable
     }
 
     [Fact]
+    public void The_tool_keeps_the_records_of_the_last_picked_domain_when_an_earlier_load_ends_later()
+    {
+        // big.example's 2500 records take five pages, so its load ends after example.com's one page.
+        var bigRecords = string.Join(",", Enumerable.Range(100, 2500).Select(i =>
+            $$"""{ "id": "{{i}}", "host": "h{{i}}", "type": "A", "line": "默认", "value": "198.51.100.1", "ttl": 600 }"""));
+        File.WriteAllText(AccountPath(DnsProvider.Tencent), $$"""
+            { "secret": "{{Secret}}", "domains": [
+              { "id": "3", "name": "big.example", "records": [ {{bigRecords}} ] },
+              { "id": "1", "name": "example.com", "records": [
+                { "id": "11", "host": "www", "type": "A", "line": "默认", "value": "203.0.113.10", "ttl": 600 } ] } ] }
+            """);
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        using var form = new Form();
+        form.Controls.Add(new DnsToolControl { Dock = DockStyle.Fill });
+        form.Show();
+        TestSupport.Find<TextBox>(form, "_txtSecretId").Text = KeyId(DnsProvider.Tencent);
+        TestSupport.Find<TextBox>(form, "_txtSecretKey").Text = Secret;
+        TestSupport.Find<TabControl>(form, "_tabs").SelectedIndex = 1;
+        var domains = TestSupport.Find<DataGridView>(form, "_gridDomains");
+        var records = TestSupport.Find<DataGridView>(form, "_gridRecords");
+
+        // Listing the domains starts big.example's load; example.com is picked while it runs.
+        TestSupport.Find<Button>(form, "_btnRefreshDomains").PerformClick();
+        TestSupport.WaitFor(() => domains.Rows.Count == 2);
+        domains.CurrentCell = domains.Rows[1].Cells[0];
+        TestSupport.WaitFor(() => records.Rows.Count == 1);
+        // The same listing here lets big.example's load end before the grid is read again.
+        Gateway(DnsProvider.Tencent).ListRecords("big.example", null);
+        Application.DoEvents();
+
+        Assert.Equal("www", Assert.Single(records.Rows.Cast<DataGridViewRow>()).Cells["Host"].Value);
+    }
+
+    [Fact]
     public void ParseLines_skips_comments_trims_fields_and_refuses_bad_lines()
     {
         var rows = BatchImportDialog.ParseLines(
@@ -241,5 +275,18 @@ public class DnsTests : IDisposable
         ok.PerformClick();
         Assert.Equal(DialogResult.OK, dialog.DialogResult);
         Assert.Equal(("www", "默认", (long?)null), (dialog.SubDomain, dialog.RecordLine, dialog.Mx));
+    }
+
+    [Theory]
+    [InlineData("mx", "MX")]
+    [InlineData("SPF", "SPF")]
+    public void The_record_dialog_keeps_the_type_of_the_record_it_edits(string type, string kept)
+    {
+        var gateway = Gateway(DnsProvider.Tencent);
+        var record = new DnsRecordItem { RecordId = "12", Host = "@", Type = type, Line = "默认", Value = "v", Ttl = 600 };
+
+        using var dialog = new RecordEditDialog("example.com", record, gateway.GetSupportedLines(), gateway.Provider);
+
+        Assert.Equal(kept, dialog.RecordType);
     }
 }

@@ -57,13 +57,15 @@ namespace VelbeLia.UI
             if (existing != null)
             {
                 _txtSub.Text = existing.Host;
-                // A type not in this provider's list falls back to the first entry, "A", so
-                // editing such a record would save it as A.
-                _cmbType.SelectedItem = string.IsNullOrEmpty(existing.Type)
+                // The type is matched to this provider's list ignoring case; a type not in the list
+                // is added to it, so editing such a record keeps its type.
+                var type = string.IsNullOrEmpty(existing.Type)
                     ? types[0]
-                    : System.Linq.Enumerable.Contains(types, existing.Type)
-                        ? existing.Type
-                        : types[0];
+                    : System.Linq.Enumerable.FirstOrDefault(types, t => string.Equals(t, existing.Type, StringComparison.OrdinalIgnoreCase))
+                        ?? existing.Type;
+                if (!_cmbType.Items.Contains(type))
+                    _cmbType.Items.Add(type);
+                _cmbType.SelectedItem = type;
                 SelectLineByCode(existing.Line);
                 _txtValue.Text = existing.Value;
                 // Out-of-range TTL or MX values are clamped, because setting NumericUpDown.Value

@@ -451,6 +451,12 @@ namespace VelbeLia.Tools.Dns
                 var list = await System.Threading.Tasks.Task.Run(() =>
                     gateway.ListRecords(domain, keyword.Length == 0 ? null : keyword));
 
+                // Another domain was picked while this load ran; the newer load fills the grid.
+                if (GetSelectedDomainName() != domain)
+                {
+                    return;
+                }
+
                 // FindRecordInGrid and the id helpers read these property names through dynamic.
                 // Renaming or dropping one compiles fine but fails or returns null at run time.
                 _gridRecords.DataSource = list.Select(r => new
