@@ -48,6 +48,20 @@ public class DnsTests : IDisposable
 
     private static IDnsGateway Gateway(DnsProvider provider) => DnsGatewayFactory.Create(provider, KeyId(provider), Secret);
 
+    /// <summary>The DNS tool in a shown window, with the provider and its key entered and 解析管理 open.</summary>
+    private static Form OpenToolOnRecordsTab(DnsProvider provider)
+    {
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        var form = new Form();
+        form.Controls.Add(new DnsToolControl { Dock = DockStyle.Fill });
+        form.Show();
+        TestSupport.Find<ComboBox>(form, "_comboProvider").SelectedIndex = provider == DnsProvider.Aliyun ? 1 : 0;
+        TestSupport.Find<TextBox>(form, "_txtSecretId").Text = KeyId(provider);
+        TestSupport.Find<TextBox>(form, "_txtSecretKey").Text = Secret;
+        TestSupport.Find<TabControl>(form, "_tabs").SelectedIndex = 1;
+        return form;
+    }
+
     [Theory]
     [InlineData(DnsProvider.Tencent, "[AuthFailure.SignatureFailure]", "[AuthFailure.SecretIdNotFound]")]
     [InlineData(DnsProvider.Aliyun, "[SignatureDoesNotMatch]", "[InvalidAccessKeyId.NotFound]")]
@@ -115,14 +129,7 @@ public class DnsTests : IDisposable
     [InlineData(DnsProvider.Aliyun)]
     public void The_tool_batch_imports_into_the_picked_domain_and_batch_deletes_the_selected_rows(DnsProvider provider)
     {
-        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-        using var form = new Form();
-        form.Controls.Add(new DnsToolControl { Dock = DockStyle.Fill });
-        form.Show();
-        TestSupport.Find<ComboBox>(form, "_comboProvider").SelectedIndex = provider == DnsProvider.Aliyun ? 1 : 0;
-        TestSupport.Find<TextBox>(form, "_txtSecretId").Text = KeyId(provider);
-        TestSupport.Find<TextBox>(form, "_txtSecretKey").Text = Secret;
-        TestSupport.Find<TabControl>(form, "_tabs").SelectedIndex = 1;
+        using var form = OpenToolOnRecordsTab(provider);
         var records = TestSupport.Find<DataGridView>(form, "_gridRecords");
         var line = DefaultLine(provider);
 
@@ -175,13 +182,7 @@ public class DnsTests : IDisposable
               { "id": "1", "name": "example.com", "records": [
                 { "id": "11", "host": "www", "type": "A", "line": "默认", "value": "203.0.113.10", "ttl": 600 } ] } ] }
             """);
-        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-        using var form = new Form();
-        form.Controls.Add(new DnsToolControl { Dock = DockStyle.Fill });
-        form.Show();
-        TestSupport.Find<TextBox>(form, "_txtSecretId").Text = KeyId(DnsProvider.Tencent);
-        TestSupport.Find<TextBox>(form, "_txtSecretKey").Text = Secret;
-        TestSupport.Find<TabControl>(form, "_tabs").SelectedIndex = 1;
+        using var form = OpenToolOnRecordsTab(DnsProvider.Tencent);
         var domains = TestSupport.Find<DataGridView>(form, "_gridDomains");
         var records = TestSupport.Find<DataGridView>(form, "_gridRecords");
 
