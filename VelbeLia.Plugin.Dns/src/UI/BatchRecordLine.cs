@@ -1,7 +1,3 @@
-using System;
-using System.Windows.Forms;
-using VelbeLia.Contracts;
-
 namespace VelbeLia.UI;
 
 /// <summary>
