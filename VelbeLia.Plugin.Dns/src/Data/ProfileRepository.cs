@@ -50,9 +50,8 @@ public sealed class ProfileRepository
         var nameOrdinal = reader.GetOrdinal("name");
         while (reader.Read())
         {
-            var n = reader.GetString(nameOrdinal);
             // SQLite column names are case-insensitive, so the match is too.
-            if (string.Equals(n, column, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(reader.GetString(nameOrdinal), column, StringComparison.OrdinalIgnoreCase))
                 return true;
         }
 
@@ -61,9 +60,9 @@ public sealed class ProfileRepository
 
     private static SqliteConnection Open()
     {
-        var csb = new SqliteConnection($"Data Source={AppPaths.DatabaseFilePath}");
-        csb.Open();
-        return csb;
+        var conn = new SqliteConnection($"Data Source={AppPaths.DatabaseFilePath}");
+        conn.Open();
+        return conn;
     }
 
     public IReadOnlyList<ApiProfileRecord> ListProfiles()

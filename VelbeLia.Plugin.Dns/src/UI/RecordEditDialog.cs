@@ -71,10 +71,10 @@ namespace VelbeLia.UI
                 // Out-of-range TTL or MX values are clamped, because setting NumericUpDown.Value
                 // outside Minimum..Maximum throws.
                 if (existing.Ttl is > 0)
-                    _numTtl.Value = Math.Min(Math.Max((decimal)existing.Ttl.Value, _numTtl.Minimum), _numTtl.Maximum);
+                    _numTtl.Value = Math.Min(Math.Max(existing.Ttl.Value, _numTtl.Minimum), _numTtl.Maximum);
                 if (existing.Mx is > 0)
                 {
-                    _numMx.Value = Math.Min(Math.Max((decimal)existing.Mx.Value, _numMx.Minimum), _numMx.Maximum);
+                    _numMx.Value = Math.Min(Math.Max(existing.Mx.Value, _numMx.Minimum), _numMx.Maximum);
                     // MX is enabled only when the record has a positive priority and is of type
                     // MX; an MX record with no priority keeps the field disabled.
                     _numMx.Enabled = string.Equals(existing.Type, "MX", StringComparison.OrdinalIgnoreCase);
@@ -91,8 +91,7 @@ namespace VelbeLia.UI
             // this handler and change the MX state set above.
             _cmbType.SelectedIndexChanged += (_, _) =>
             {
-                bool isMx = string.Equals(_cmbType.SelectedItem as string, "MX", StringComparison.OrdinalIgnoreCase);
-                _numMx.Enabled = isMx;
+                _numMx.Enabled = string.Equals(_cmbType.SelectedItem as string, "MX", StringComparison.OrdinalIgnoreCase);
             };
 
             var table = new TableLayoutPanel

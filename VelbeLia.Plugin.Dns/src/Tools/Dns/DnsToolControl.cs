@@ -314,8 +314,7 @@ namespace VelbeLia.Tools.Dns
                 {
                     // The returned id is stored so the reload below reselects the saved profile.
                     // The assignment runs on a pool thread and is read only after the await.
-                    var id = _repository.Upsert(name, provider, sid, sk, _currentProfileId);
-                    _currentProfileId = id;
+                    _currentProfileId = _repository.Upsert(name, provider, sid, sk, _currentProfileId);
                 });
 
                 await ReloadProfileComboAsync(silent: true);
@@ -758,7 +757,7 @@ namespace VelbeLia.Tools.Dns
                             row.Line,
                             row.Value,
                             row.Ttl,
-                            row.Type.Equals("MX", StringComparison.OrdinalIgnoreCase) ? (long)(row.Mx ?? 5) : null);
+                            row.Type.Equals("MX", StringComparison.OrdinalIgnoreCase) ? (row.Mx ?? 5) : null);
                     }
                 });
 
